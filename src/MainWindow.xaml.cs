@@ -1,11 +1,9 @@
 using combit.Reporting;
 
 using ObneVia.Models;
-using ObneVia.Models.Layout;
 using ObneVia.Models.Session;
 using ObneVia.UI;
 using ObneVia.UI.Base;
-using ObneVia.UI.Base.Dialogs;
 using ObneVia.UI.Base.ModernWindow;
 
 namespace ObneVia;

@@ -176,6 +176,26 @@ namespace ObneVia.Models
         public int Source { get; set; }
     }
 
+    public class ReportVariable : NotifyingObject
+    {
+        private string _name;
+
+        public string Name
+        {
+            get { return _name; }
+            set
+            {
+                if (_name == value)
+                    return;
+                _name = value;
+                RaisePropertyChanged("Name");
+            }
+        }
+
+        public LlFieldType FieldType { get; set; }
+        public int Source { get; set; }
+    }
+
     /// <summary>
     /// Fields and sort orders belong to this table instance and cannot be swapped out, only edited
     /// in place.

@@ -302,12 +302,12 @@ namespace ObneVia.UI
         }
 
         /// <summary>
-        /// On OK, returns false after reporting the first row whose base-language text is blank.
+        /// On Yes (the Ok button), returns false after reporting the first row whose base-language text is blank.
         /// Any other result returns true unchecked.
         /// </summary>
         public bool Respond(MessageBoxResult result)
         {
-            if (result == MessageBoxResult.OK)
+            if (result == MessageBoxResult.Yes)
             {
                 for (int i = 0; i < DataView.Table.Rows.Count; i++)
                 {

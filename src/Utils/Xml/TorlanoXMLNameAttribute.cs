@@ -5,7 +5,7 @@ namespace ObneVia.Utils.Xml
     /// <summary>
     /// Gives the column name, matched against the "n" attribute of each "c" element.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Property)]
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property)]
     public class TorlanoXmlNameAttribute : Attribute
     {
         private readonly string _name;

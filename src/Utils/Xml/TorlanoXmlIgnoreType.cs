@@ -15,6 +15,8 @@ namespace ObneVia.Utils.Xml
 		[Description("Allow reading and ignore writing.")]
 		Read = 1,
 		[Description("Ignore reading and allow writing.")]
-		Write = 2
+		Write = 2,
+		[Description("Ignore reading and writing.")]
+		Both = 3
 	}
 }

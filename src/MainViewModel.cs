@@ -1,0 +1,8 @@
+using ObneVia.UI;
+
+namespace ObneVia
+{
+    public class MainViewModel : ViewModelBase
+    {
+    }
+}

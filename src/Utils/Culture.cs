@@ -1,0 +1,8 @@
+namespace ObneVia.Utils
+{
+	public enum Culture
+	{
+		de,
+		en
+	}
+}
