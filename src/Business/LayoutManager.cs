@@ -545,7 +545,8 @@ namespace ObneVia.Business
                     TextId = text.TextId,
                     LanguageId = text.LanguageId,
                     Text = text.Text,
-                    LayoutId = layout.Id
+                    LayoutId = layout.Id,
+                    DeletedFlag = text.DeletedFlag
                 });
             }
 
@@ -638,6 +639,25 @@ namespace ObneVia.Business
                         throw TorlanoError.CreateException(result.Substring(1, result.Length - 2));
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// Fetches the file that the report's FileLink names, resolved against the base URL.
+        /// </summary>
+        public async Task LoadReportFileAsync(string baseUrl, Report report, string filepath)
+        {
+            using (var httpClient = new HttpClient(ProxyServerSettings.CreateHttpClientHandler()))
+            {
+                var response = await httpClient.GetAsync(new Uri(new Uri(baseUrl + "/"), report.FileLink));
+
+                if (response.IsSuccessStatusCode)
+                {
+                    File.WriteAllBytes(filepath, await response.Content.ReadAsByteArrayAsync());
+                    return;
+                }
+
+                throw TorlanoError.CreateException($"{(int) response.StatusCode} ({response.ReasonPhrase})");
             }
         }
 

@@ -176,24 +176,11 @@ namespace ObneVia.Models
         public int Source { get; set; }
     }
 
-    public class ReportVariable : NotifyingObject
+    /// <summary>
+    /// A variable of the report: name, type and source like a field, but outside any table.
+    /// </summary>
+    public class ReportVariable : ReportField
     {
-        private string _name;
-
-        public string Name
-        {
-            get { return _name; }
-            set
-            {
-                if (_name == value)
-                    return;
-                _name = value;
-                RaisePropertyChanged("Name");
-            }
-        }
-
-        public LlFieldType FieldType { get; set; }
-        public int Source { get; set; }
     }
 
     /// <summary>
