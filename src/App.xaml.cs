@@ -45,9 +45,13 @@ public partial class App : Application
             return;
         }
         // Created before the handler so the lambda can close it through DialogResult.
-        LoginWindow loginWindow = new();
+        LoginWindow loginWindow = new()
+        {
+            DataContext = new LoginViewModel()
+        };
 
         Current.DispatcherUnhandledException += AppDispatcherUnhandledException;
+        AppDomain.CurrentDomain.UnhandledException += HandleUnhandledException;
         ClientEnvironment.SessionManager.LoginCompleted += (s, loginResultArgs) =>
         {
             ClientEnvironment.Init(loginResultArgs.Session, loginResultArgs.Account);

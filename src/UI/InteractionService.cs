@@ -29,7 +29,6 @@ namespace ObneVia.UI
 					{
 						EventHandler<EventArgs> closeHandler = (sender, args) => modalDialog.Close();
 						model.CloseDialog += closeHandler;
-						modalDialog.DataContext = dialogModel;
 
 						if (Application.Current != null && Application.Current.MainWindow != null && Application.Current.MainWindow.IsLoaded)
 							modalDialog.Owner = Application.Current.MainWindow;
@@ -38,6 +37,8 @@ namespace ObneVia.UI
 
 						dialogModel.Content = model;
 						dialogModel.Title = title;
+						// Set once the content is in place: the dialog model raises no change notification.
+						modalDialog.DataContext = dialogModel;
 						modalDialog.Title = title;
 						modalDialog.ResizeMode = resizeMode;
 
