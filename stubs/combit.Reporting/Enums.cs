@@ -4,16 +4,14 @@ namespace combit.Reporting
     public enum LlProject
     {
         List = 1,
-        Label = 2,
-        Card = 3
+        Label = 2
     }
 
+    /// <summary>
+    /// The server's data types are cast to it; only Drawing is named.
+    /// </summary>
     public enum LlFieldType
     {
-        Text = 1,
-        Numeric = 2,
-        Date = 3,
-        Boolean = 4,
         Drawing = 5
     }
 
