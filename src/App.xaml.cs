@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using combit.Reporting;
@@ -29,9 +30,10 @@ public partial class App : Application
 
             var version = await LayoutManager.GetVersionAsync();
             // Compares the server version with the same-length prefix of the client version, so
-            // "5.2" matches a client "5.2.7". A client version shorter than the server's makes
-            // Substring throw, which ends up in the catch below.
-            if (version != ClientEnvironment.Version.Substring(0, version.Length))
+            // "5.2" matches a client "5.2.7" but not "5.21". A client version shorter than the
+            // server's makes Substring throw, which ends up in the catch below.
+            if (version != ClientEnvironment.Version.Substring(0, version.Length)
+                || ClientEnvironment.Version.Length > version.Length && ClientEnvironment.Version[version.Length] != '.')
             {
                 InteractionService.ShowMessageBox("Versionsprüfung", "Ihre aktuelle Version von ObneVia kann nicht mit der aktuellen \r\nTorlano-Version verwendet werden. Bitte aktualisieren Sie ihre Version \r\nvon ObneVia!", MessageBoxType.Information);
                 Shutdown();
@@ -99,14 +101,15 @@ public partial class App : Application
         InteractionService.ShowMessageBox("Fehler", string.IsNullOrEmpty(error.Message) ? error.ExceptionMessage : error.Message, MessageBoxType.Error);
     }
 
-    private async void ApplicationExit(object sender, ExitEventArgs e)
+    private void ApplicationExit(object sender, ExitEventArgs e)
     {
         _globalLL.Dispose();
 
-        // Logout only runs when a session was set by a completed login.
+        // Logout only runs when a session was set by a completed login. The exit waits for it, off
+        // the UI thread, because the process ends when this handler returns.
         if (!string.IsNullOrWhiteSpace(ClientEnvironment.Session))
         {
-            await SessionManager.LogoutAsync();
+            Task.Run(SessionManager.LogoutAsync).GetAwaiter().GetResult();
         }
     }
 }

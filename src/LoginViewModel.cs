@@ -60,6 +60,7 @@ namespace ObneVia
 
         protected override void DoDispose()
         {
+            ClientEnvironment.SessionManager.LoginFailed -= HandleLoginFaild;
         }
     }
 }

@@ -555,9 +555,16 @@ namespace ObneVia.Business
                 var listLabel = new ListLabel();
                 // The designed file is asked which variables it actually uses. The ListLabel
                 // instance is only needed for this query and is disposed right after.
-                var usedVariables = listLabel.Core.LlGetUsedIdentifiers(filepath,
-                    LlIdentifierType.Variables);
-                listLabel.Dispose();
+                string[] usedVariables;
+                try
+                {
+                    usedVariables = listLabel.Core.LlGetUsedIdentifiers(filepath,
+                        LlIdentifierType.Variables);
+                }
+                finally
+                {
+                    listLabel.Dispose();
+                }
                 // Only non-field entries with Source 2 that the file uses are sent as parameters.
                 // Names are upper-cased before the lookup, so the used-identifier list is compared
                 // in upper case.
@@ -584,8 +591,8 @@ namespace ObneVia.Business
                     _logger.Log(LogLevel.Debug, "filestream opended");
                     try
                     {
-                        // Upload returns null when the HTTP status is not successful, so a failed
-                        // upload leaves UploadId null instead of throwing.
+                        // Upload throws when the HTTP status is not successful, so a failed upload
+                        // ends the save.
                         layout.UploadId = Upload(baseUrl, fs, Path.GetFileName(filepath));
                     }
                     catch (Exception e)
@@ -631,13 +638,16 @@ namespace ObneVia.Business
                     var result = await response.Content.ReadAsStringAsync();
                     _logger.Log(LogLevel.Debug,result);
 
-                    // Error replies use the same marker wrapping as the load call. A non-success
-                    // HTTP status is not checked here, so it returns without an exception.
+                    // Error replies use the same marker wrapping as the load call.
                     if (result.StartsWith("%"))
                     {
                         _logger.Log(LogLevel.Error, TorlanoError.CreateException(result.Substring(1, result.Length - 2)));
                         throw TorlanoError.CreateException(result.Substring(1, result.Length - 2));
                     }
+                }
+                else
+                {
+                    throw TorlanoError.CreateException($"{(int) response.StatusCode} ({response.ReasonPhrase})");
                 }
             }
         }
@@ -795,7 +805,7 @@ namespace ObneVia.Business
                    
                     if (!response.IsSuccessStatusCode)
                     {
-                        return null;
+                        throw TorlanoError.CreateException($"{(int) response.StatusCode} ({response.ReasonPhrase})");
                     }
                     
                     // The reply body is the upload id, which SaveReportAsync stores on the layout.

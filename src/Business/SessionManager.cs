@@ -31,7 +31,8 @@ namespace ObneVia.Business
 			using (var content = new FormUrlEncodedContent(
 				new[]
 				{
-					new KeyValuePair<string, string>("action", "logout")
+					new KeyValuePair<string, string>("action", "logout"),
+					new KeyValuePair<string, string>("session", ClientEnvironment.Session)
 				}))
 			{
 				// Forces an explicit UTF-8 charset on the form body so non-ASCII values such as

@@ -52,8 +52,9 @@ namespace ObneVia.UI
 
         private async void HandleDeleteRow(object obj)
         {
-            // TextSelectedIndex is used directly as an index into the table's rows.
-            DataView.Table.Rows.RemoveAt(TextSelectedIndex);
+            // TextSelectedIndex counts in the grid's sorted view, and -1 means no row is selected.
+            if (TextSelectedIndex >= 0)
+                DataView.Table.Rows.Remove(DataView[TextSelectedIndex].Row);
         }
 
         public ICommand AddRowCommand
@@ -163,8 +164,8 @@ namespace ObneVia.UI
 
                     values.Add(row.Cell(i + 1).GetValue<string>());
                 }
-                // The key is the base-language text in column 1. A duplicate key makes Add throw.
-                lookup.Add(row.Cell(1).GetValue<string>(), values);
+                // The key is the base-language text in column 1; of rows sharing one, the last wins.
+                lookup[row.Cell(1).GetValue<string>()] = values;
             }
 
             for (int i = 0; i < DataView.Table.Rows.Count; i++)
@@ -262,6 +263,8 @@ namespace ObneVia.UI
                 }
 
                 lText.Text = items[1] as string;
+                // A text in the grid is live again; the loop below flags it if it is blank.
+                lText.DeletedFlag = 0;
 
                 for (int j = 1; j < Language.Languages.Count; j++)
                 {
@@ -284,6 +287,7 @@ namespace ObneVia.UI
                     // Grid columns start at index 2 for these languages, so language j reads item
                     // j + 1.
                     lTextOther.Text = items.GetValue(j + 1) as string;
+                    lTextOther.DeletedFlag = 0;
                 }
             }
 

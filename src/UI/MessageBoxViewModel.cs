@@ -94,10 +94,11 @@ public class MessageBoxViewModel : ViewModelBase, IMessageBoxDialog
         get => _type;
         set
         {
-            // Margins are reset on every Type change; only Blank narrows the content margin
-            // afterwards.
+            // Margins and buttons are reset on every Type change; only Blank narrows the content
+            // margin afterwards.
             ContentMargin = new Thickness(20);
             IconMargin = new Thickness(20, 20, 0, 20);
+            Button1 = Button2 = Button3 = Button4 = null;
 
             _type = value;
             switch (value)
@@ -135,11 +136,12 @@ public class MessageBoxViewModel : ViewModelBase, IMessageBoxDialog
     public object Content { get; set; }
 
     /// <summary>
-    /// Stores at most four buttons, in order, and ignores the rest. Slots past the given count keep
-    /// their previous buttons.
+    /// Stores at most four buttons, in order, and ignores the rest. Slots past the given count are
+    /// emptied.
     /// </summary>
     public void SetButtons(IEnumerable<MessageBoxButton> buttons)
     {
+        Array.Clear(_messageBoxButtons);
         var i = 0;
         foreach (var button in buttons)
         {
@@ -149,6 +151,8 @@ public class MessageBoxViewModel : ViewModelBase, IMessageBoxDialog
         }
 
         InitializeButtons();
+        // An empty name tells the bound view that every button slot changed.
+        RaisePropertyChanged(string.Empty);
     }
 
     /// <summary>

@@ -116,6 +116,7 @@ namespace TorlanoServer
         {
             if (form["action"] == "logout")
             {
+                _sessions.Remove(form["session"] ?? "");
                 return "OK";
             }
             if (form["action"] != "login")

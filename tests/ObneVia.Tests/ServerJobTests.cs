@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Threading.Tasks;
 using ObneVia.Business;
 using ObneVia.Models;
@@ -67,9 +68,21 @@ namespace ObneVia.Tests
         }
 
         [Fact]
-        public async Task LogoutSucceeds()
+        public async Task LogoutEndsTheSession()
         {
-            Assert.True(await SessionManager.LogoutAsync());
+            var session = (await TorlanoFixture.LoginAsync(100, "admin", "geheim")).Session;
+            ClientEnvironment.Init(session, ClientEnvironment.CurrentAccount);
+            try
+            {
+                Assert.True(await SessionManager.LogoutAsync());
+            }
+            finally
+            {
+                ClientEnvironment.Init(Session, ClientEnvironment.CurrentAccount);
+            }
+
+            var error = await Assert.ThrowsAsync<TorlanoException>(() => _layoutManager.LoadReportTypesAsync(session, _baseUrl));
+            Assert.StartsWith("401", error.Error.Message);
         }
 
         [Fact]
@@ -140,6 +153,32 @@ namespace ObneVia.Tests
             Assert.Equal(OutputFormatType.Word, loaded.OutputFormat);
             Assert.Equal(3, _torlano.Server.Data.Layouts.Single(l => l.Id == 3).OutputFormat);
             Assert.Equal("Speiseplan", loaded.Texts.Single().Text);
+
+            var error = await Assert.ThrowsAsync<TorlanoException>(() => _layoutManager.SaveReportAsync("abgelaufen", _baseUrl, null, report));
+            Assert.StartsWith("401", error.Error.Message);
+        }
+
+        [Fact]
+        public async Task RefusedUploadFailsTheSave()
+        {
+            // A server that refuses the upload and takes the layout save.
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:5082/");
+            listener.Start();
+            _ = Task.Run(async () =>
+            {
+                while (listener.IsListening)
+                {
+                    var context = await listener.GetContextAsync();
+                    context.Response.StatusCode = context.Request.Url.AbsolutePath == "/upload_clean" ? 503 : 200;
+                    context.Response.Close();
+                }
+            });
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "Mandant.Name\n");
+
+            await Assert.ThrowsAsync<TorlanoException>(() => _layoutManager.SaveReportAsync(Session, "http://127.0.0.1:5082", file, new Report { Handle = "H1" }));
+            listener.Stop();
         }
 
         [Fact]

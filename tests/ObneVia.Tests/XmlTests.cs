@@ -76,5 +76,21 @@ namespace ObneVia.Tests
             Assert.Equal("3", (string)root.Descendants("r").ElementAt(1).Attribute("s"));
             Assert.Equal(new[] { "1", "3" }, root.Elements("dataobject").Last().Descendants("r").Select(r => (string)r.Attribute("s")));
         }
+
+        [Fact]
+        public void WrittenBoolIsReadBack()
+        {
+            var xml = TorlanoXmlWriter.WriteBusiness(new Flag { Id = 1, Active = true });
+
+            Assert.True(TorlanoXmlParser.ParseBusiness<Flag>(XElement.Parse(xml), "H1").Active);
+        }
+
+        private class Flag
+        {
+            public int Id { get; set; }
+
+            [TorlanoXmlName("aktiv")]
+            public bool Active { get; set; }
+        }
     }
 }

@@ -118,10 +118,13 @@ namespace ObneVia.Utils.Xml
                     {
                         var date = (DateTime)value;
                         writer.WriteValue(date.ToString("yyyy-MM-dd HH:mm:ss"));
+                    } else if (value is bool)
+                    {
+                        // Booleans are stored as integers, as the parser reads them.
+                        writer.WriteValue((bool)value ? "1" : "0");
                     } else
                     {
-                        // ToString uses the current culture, so a bool becomes "True" or "False",
-                        // which the parser's int.Parse cannot read back.
+                        // ToString uses the current culture.
                         writer.WriteValue(value.ToString());
                     }
                     writer.WriteEndElement();
