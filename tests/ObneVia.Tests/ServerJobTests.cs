@@ -162,7 +162,7 @@ namespace ObneVia.Tests
         public async Task RefusedUploadFailsTheSave()
         {
             // A server that refuses the upload and takes the layout save.
-            var listener = new HttpListener();
+            using var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:5082/");
             listener.Start();
             _ = Task.Run(async () =>
@@ -178,7 +178,6 @@ namespace ObneVia.Tests
             File.WriteAllText(file, "Mandant.Name\n");
 
             await Assert.ThrowsAsync<TorlanoException>(() => _layoutManager.SaveReportAsync(Session, "http://127.0.0.1:5082", file, new Report { Handle = "H1" }));
-            listener.Stop();
         }
 
         [Fact]
