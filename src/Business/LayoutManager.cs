@@ -68,8 +68,7 @@ namespace ObneVia.Business
 
                 if (response.IsSuccessStatusCode)
                 {
-                    var pp = await response.Content.ReadAsStringAsync();
-                    return pp;
+                    return await response.Content.ReadAsStringAsync();
                 }
                 else
                 {
@@ -577,9 +576,9 @@ namespace ObneVia.Business
                 var id = -1;
                 layout.UsedParams.Clear();
                 layout.UsedParams.AddRange(param
-                    .Select(streamElement => new LayoutParam
+                    .Select(layoutData => new LayoutParam
                     {
-                        Name = streamElement.Name,
+                        Name = layoutData.Name,
                         Id = id--
                     })
                     .ToList());
@@ -604,7 +603,7 @@ namespace ObneVia.Business
 
                 // After a file upload, both the layout being sent and the caller's report are set
                 // to version 28, keeping them in step.
-                layout.Version = (int) 28;
+                layout.Version = 28;
                 report.Version = 28;
                 _logger.Log(LogLevel.Debug, "upload complete");
             }
@@ -787,18 +786,14 @@ namespace ObneVia.Business
             }
         }
 
-        /// <summary>
-        /// The third parameter is used as the multipart file name. The caller passes the file name
-        /// with its extension.
-        /// </summary>
-        private string Upload(string baseUrl, Stream fileStream, string ext)
+        private string Upload(string baseUrl, Stream fileStream, string fileName)
         {
             HttpContent streamContent = new StreamContent(fileStream);
             using (var httpClient = new HttpClient(ProxyServerSettings.CreateHttpClientHandler()))
             {
                 using (var multipartFormDataContent = new MultipartFormDataContent())
                 {
-                    multipartFormDataContent.Add(streamContent, "file", ext);
+                    multipartFormDataContent.Add(streamContent, "file", fileName);
                     // This blocks on the async POST with .Result, and a failure surfaces as an
                     // AggregateException.
                     var response = httpClient.PostAsync(baseUrl + "/upload_clean", multipartFormDataContent).Result;
