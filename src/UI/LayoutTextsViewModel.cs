@@ -50,7 +50,7 @@ namespace ObneVia.UI
             }
         }
 
-        private async void HandleDeleteRow(object obj)
+        private void HandleDeleteRow(object obj)
         {
             // TextSelectedIndex counts in the grid's sorted view, and -1 means no row is selected.
             if (TextSelectedIndex >= 0)
@@ -65,7 +65,7 @@ namespace ObneVia.UI
             }
         }
 
-        private async void HandleAddRow(object obj)
+        private void HandleAddRow(object obj)
         {
             // Temporary ids continue upward from the highest existing TextId, so new rows do not
             // reuse an existing id.
@@ -116,8 +116,6 @@ namespace ObneVia.UI
                 var row = DataView.Table.Rows[i];
 
                 var items = row.ItemArray;
-
-                var textId = int.Parse(items[0] as string);
 
                 for (int j = 1; j < items.Length; j++)
                 {
@@ -186,7 +184,7 @@ namespace ObneVia.UI
                 {
                     // Sheet column 2 feeds grid column 2, and so on; the lookup holds
                     // Languages.Count - 1 values per row.
-                    row.SetField(j, otherLanguages.Value[j - 2]); ;
+                    row.SetField(j, otherLanguages.Value[j - 2]);
                 }
             }
         }
@@ -243,14 +241,14 @@ namespace ObneVia.UI
         public IEnumerable<LayoutText> RefreshLayoutTexts()
         {
             var result = _layoutTexts.ToList();
-            var layoutTexts = new List<int>();
+            var textIds = new List<int>();
             for (int i = 0; i < DataView.Table.Rows.Count; i++)
             {
                 var row = DataView.Table.Rows[i];
 
                 var items = row.ItemArray;
                 int layoutTextId = int.Parse(items[0] as string);
-                layoutTexts.Add(layoutTextId);
+                textIds.Add(layoutTextId);
                 var lText = _layoutTexts.FirstOrDefault(lt => lt.TextId == layoutTextId && lt.LanguageId == 1);
 
                 if(lText == null)
@@ -293,7 +291,7 @@ namespace ObneVia.UI
 
             foreach (var item in result)
             {
-                if (!layoutTexts.Contains(item.TextId))
+                if (!textIds.Contains(item.TextId))
                     item.DeletedFlag = 1;
 
                 if (string.IsNullOrWhiteSpace(item.Text))
