@@ -91,11 +91,11 @@ namespace ObneVia.Utils
         {
             switch (exception)
             {
-                case AggregateException exceptionInfo:
+                case AggregateException aggregateException:
                     // An AggregateException is described by its base exception, so the wrapped
                     // cause's text is reported; ExceptionType below still names the aggregate.
-                    ExceptionString = exceptionInfo.GetBaseException().ToString();
-                    if (IsTorlanoError == false) ExceptionMessage = exceptionInfo.GetBaseException().Message;
+                    ExceptionString = aggregateException.GetBaseException().ToString();
+                    if (IsTorlanoError == false) ExceptionMessage = aggregateException.GetBaseException().Message;
                     break;
                 default:
                     ExceptionString = exception.ToString();
